@@ -449,6 +449,15 @@ namespace RssNewsToday
 			this.AddOwnedForm( form );
 		}
 
+		private void OnMouseDown( object sender, MouseEventArgs e )
+		{
+			if( e.Button == System.Windows.Forms.MouseButtons.Left )
+			{
+				this.mouseIsDown	= true;
+				this.mouseDownPoint	= new Point( e.X , e.Y );
+			}
+		}
+
 		private void OnMouseMove( object sender, MouseEventArgs e )
 		{
 			if( this.mouseIsDown && ( e.Button == System.Windows.Forms.MouseButtons.Left ) )
@@ -523,7 +532,7 @@ namespace RssNewsToday
 			{
 				// Line order is: mode, taskbar, outside colour, inside colour, font colour, X, Y.
 				// A bad line stops reading there, and the defaults stay in place.
-				fr					= new StreamReader( "Setting.ini" );
+				fr					= new StreamReader( "setting.ini" );
 				fr.ReadLine();
 				string mtemp		= fr.ReadLine();
 				// Only the exact value "Normal" turns off always-on-top.
