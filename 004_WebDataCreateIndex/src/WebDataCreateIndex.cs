@@ -23,7 +23,7 @@ namespace WebDataCreateIndex
 		//*************** Mode inside Function ***************
 		
 		//Ini file read Function.
-		private bool IniFileRead()
+		public bool IniFileRead()
 		{
 			int		i = 0;
 			int		j = 0;
@@ -154,6 +154,12 @@ namespace WebDataCreateIndex
 
 			return(true);
 				
+		}
+
+		//Channels of the latest IniFileRead.
+		public InitDataStruct.InitDataStruct[] InitData
+		{
+			get{return(initDataStruct);}
 		}
 
 		public string Version
