@@ -69,8 +69,8 @@ namespace WebDataCreateIndex
 
 			try
 			{
-				// Items are appended to al and never cleared, so calling Create twice repeats
-				// earlier items in the index.
+				// Starts empty, so calling Create again does not repeat earlier items in the index.
+				al.Clear();
 				for(i=0; i<initDataStruct.Length; i++)
 				{
 					RssDataStruct.RssDataStruct		[]rdss;
@@ -96,13 +96,14 @@ namespace WebDataCreateIndex
 		private bool IndexWrite()
 		{
 			RssDataStruct.RssDataStruct[]		rdss;
+			XmlTextWriter						xtw = null;
 
 			try
 			{
 				rdss = (RssDataStruct.RssDataStruct[])al.ToArray(typeof(RssDataStruct.RssDataStruct));
 
 				//Xml Index File Write.
-				XmlTextWriter xtw = new XmlTextWriter("./xmlcash/index.xml", System.Text.Encoding.UTF8);
+				xtw = new XmlTextWriter("./xmlcash/index.xml", System.Text.Encoding.UTF8);
 
 				xtw.Formatting = System.Xml.Formatting.Indented;
 
@@ -130,7 +131,6 @@ namespace WebDataCreateIndex
 				
 				xtw.WriteEndElement();
 
-				// The writer is closed only on success; after a throw the file handle stays open.
 				xtw.Close();
 
 			
@@ -138,6 +138,8 @@ namespace WebDataCreateIndex
 			}
 			catch
 			{
+				// Releases the file that a failed write has left open.
+				try { if(xtw != null) xtw.Close(); } catch {}
 				return(false);
 			}
 

@@ -31,10 +31,11 @@ namespace WebDataXmlSave
 		}
 		public void WriteFirst(RssDataStruct.RssDataStruct RssHead,RssDataStruct.RssDataStruct[] RssItem)
 		{
+			XmlTextWriter xmlWriter=null;
 			try
 			{
 				string sFileName=CacheFilePath(RssHead.Title);
-				XmlTextWriter xmlWriter=new XmlTextWriter(sFileName,Encoding.UTF8);
+				xmlWriter=new XmlTextWriter(sFileName,Encoding.UTF8);
 				xmlWriter.Formatting=Formatting.Indented; //设定自动格式化
 				xmlWriter.WriteStartDocument(true); //写文件头
 				xmlWriter.WriteStartElement("channel"); //根节点的开始标识
@@ -62,14 +63,17 @@ namespace WebDataXmlSave
 			catch
 			{
 				result="false";
+				// Releases the file that a failed write has left open.
+				try{if(xmlWriter!=null) xmlWriter.Close();}catch{}
 			}
 		}
 		public void WriteSecond(RssDataStruct.RssDataStruct RssHead,RssDataStruct.RssDataStruct[] RssItem)
 		{
+			XmlTextWriter xmlWriter=null;
 			try
 			{
 				string sFileName=CacheFilePath(RssHead.Title);
-				XmlTextWriter xmlWriter=new XmlTextWriter(sFileName,Encoding.UTF8);
+				xmlWriter=new XmlTextWriter(sFileName,Encoding.UTF8);
 				xmlWriter.Formatting=Formatting.Indented; //设定自动格式化
 				xmlWriter.WriteStartDocument(true); //写文件头
 				xmlWriter.WriteStartElement("channel"); //根节点的开始标识
@@ -98,6 +102,8 @@ namespace WebDataXmlSave
 			catch
 			{
 				result="false";
+				// Releases the file that a failed write has left open.
+				try{if(xmlWriter!=null) xmlWriter.Close();}catch{}
 			}
 		}
 		public string Result
