@@ -22,9 +22,9 @@ namespace RssNewsToday
 		private string title		= null;
 		private static int ii		= -1;
 		private static int pp		= 0;
-		private Color coutside;
-		private Color cinside;
-		private Color cfont;
+		private Color coutside		= Color.Gray;
+		private Color cinside		= Color.Black;
+		private Color cfont			= Color.White;
 		private InitDataStruct.InitDataStruct[] initdata = null;
 		private bool mouseIsDown = false;
 		private Point mouseDownPoint;
@@ -323,6 +323,21 @@ namespace RssNewsToday
 					}
 					System.Threading.Thread.Sleep( h2 );
 				}
+				// The window has closed, so this thread releases what only it draws with.
+				sf.Dispose();
+				font.Dispose();
+				brushin.Dispose();
+				brushfont.Dispose();
+				g1.Dispose();
+				g2.Dispose();
+				background.Dispose();
+				str.Dispose();
+				this.g2.Dispose();
+				gf.Dispose();
+				im.Dispose();
+				g2string.Dispose();
+				gfstring.Dispose();
+				imstring.Dispose();
 			}
 			catch{}
 		}
@@ -579,9 +594,8 @@ namespace RssNewsToday
 			// Saves read flags of the current feed before rArray is replaced.
 			rssStructDataSave();
 
-			pp++;
-			// Wraps from the last feed to the first.
-			if( pp > initdata.Length-1 ) pp = 0;
+			// Wraps from the last feed to the first in one store, as the paint thread reads pp.
+			pp = ( pp + 1 > initdata.Length-1 ) ? 0 : pp + 1;
 			WebDataXmlParser.WebDataXmlParser read		= new WebDataXmlParser.WebDataXmlParser();
 			read.ReadSecond( initdata[pp].Title );
 			rArray							= read.Item;
@@ -595,9 +609,8 @@ namespace RssNewsToday
 		{
 			rssStructDataSave();
 
-			pp--;
-			// Wraps from the first feed to the last.
-			if( pp < 0 ) pp = initdata.Length-1;
+			// Wraps from the first feed to the last in one store, as the paint thread reads pp.
+			pp = ( pp - 1 < 0 ) ? initdata.Length-1 : pp - 1;
 			WebDataXmlParser.WebDataXmlParser read		= new WebDataXmlParser.WebDataXmlParser();
 			read.ReadSecond( initdata[pp].Title );
 			rArray							= read.Item;
