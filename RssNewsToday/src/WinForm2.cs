@@ -17,11 +17,11 @@ namespace RssNewsToday
 		private System.Windows.Forms.PictureBox pictureBox6;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.ImageList imageList1;
-		private bool f				= false;
-		private int w				= 0;
+		private bool painting		= false;
+		private int scrollX			= 0;
 		private string title		= null;
-		private static int ii		= -1;
-		private static int pp		= 0;
+		private static int articleIndex	= -1;
+		private static int channelIndex	= 0;
 		private Color coutside		= Color.Gray;
 		private Color cinside		= Color.Black;
 		private Color cfont			= Color.White;
@@ -71,13 +71,13 @@ namespace RssNewsToday
 			//------------------------
 			//initialize base
 			//------------------------
-			w = this.Width;
+			scrollX = this.Width;
 			// Colours must be read before the paint thread starts, because it builds its brushes
 			// once from cinside and cfont.
 			SettingRead();
 			// The paint loop runs while this flag is true, and WinForm_Closing clears it to end
 			// the thread.
-			f	 = true;
+			painting	 = true;
 			System.Threading.ThreadStart   ts  = new System.Threading.ThreadStart( ThreadPaint );
 			System.Threading.Thread		   t   = new System.Threading.Thread( ts );
 			t.Start();
@@ -265,7 +265,7 @@ namespace RssNewsToday
 		private void WinForm_Closing( object sender , System.ComponentModel.CancelEventArgs e )
 		{
 			// Stops the paint thread at its next loop check, so it quits within one 40 ms sleep.
-			f = false;
+			painting = false;
 		}
 
 		/// <summary>
@@ -292,7 +292,7 @@ namespace RssNewsToday
 				//------------------------
 				//loop writepaint
 				//------------------------
-				while( f )
+				while( painting )
 				{
 					//------------------------
 					//draw base
@@ -301,9 +301,9 @@ namespace RssNewsToday
 					g2.FillRectangle( brushin  , rect );
 					// An unread item gets the first imageList1 icon at the scroll position, and
 					// its title starts 20 pixels to the right of it.
-					if( r.Readflg == "false" ) g1.DrawImage( this.imageList1.Images[0] , (float)w , -1.0F , 1.0F * this.imageList1.Images[0].Width , 1.0F * this.imageList1.Images[0].Height );
-					g1.DrawString( r.Title    , font , brushfont  , w + 20 , 0 );
-					g2.DrawString( "- " + initdata[pp].Title + " -" , font , brushfont  , 0 , 0 );
+					if( r.Readflg == "false" ) g1.DrawImage( this.imageList1.Images[0] , (float)scrollX , -1.0F , 1.0F * this.imageList1.Images[0].Width , 1.0F * this.imageList1.Images[0].Height );
+					g1.DrawString( r.Title    , font , brushfont  , scrollX + 20 , 0 );
+					g2.DrawString( "- " + initdata[channelIndex].Title + " -" , font , brushfont  , 0 , 0 );
 
 					g2string.DrawImage( str , 0 , 0 );
 					gfstring.DrawImage( imstring , 0 , 0 );
@@ -311,12 +311,12 @@ namespace RssNewsToday
 					gf.DrawImage( im , 0 , 0 );
 
 					// The headline moves 2 pixels every 40 ms, about 50 pixels a second.
-					w = w - 2;
+					scrollX = scrollX - 2;
 					// Estimates the text as 12 pixels per character, so a 30-character title wraps
-					// once w drops below -360.
-					if( w < ( -1 * ( (r.Title).Length * 12) ) )
+					// once scrollX drops below -360.
+					if( scrollX < ( -1 * ( (r.Title).Length * 12) ) )
 					{
-						w = this.Width;
+						scrollX = this.Width;
 						// Runs on the paint thread at each wrap, so a pending refresh or the next
 						// article starts from the right edge.
 						AutoUpDateCheck();
@@ -367,7 +367,7 @@ namespace RssNewsToday
 				rArray						= read.Item;
 				rHead						= read.Head;
 				// Resets to -1 so the next RssTextNext lands on the first reloaded item.
-				ii = -1;
+				articleIndex = -1;
 			}
 			else
 			{
@@ -377,10 +377,10 @@ namespace RssNewsToday
 
 		private void RssTextNext()
 		{
-			ii++;
+			articleIndex++;
 			// Wraps past the end back to 0. With an empty array this also gives 0, which the next
 			// check covers.
-			if( ii > rArray.Length - 1 ) ii = 0;
+			if( articleIndex > rArray.Length - 1 ) articleIndex = 0;
 			if( rArray.Length == 0 )
 			{
 				r.Readflg					= "true";
@@ -391,16 +391,16 @@ namespace RssNewsToday
 			{
 				// r now refers to the array element itself, so later changes to r, such as Readflg
 				// or the update notice, also change that element.
-				r								= rArray[ii];
+				r								= rArray[articleIndex];
 			}
 		}
 
 		private void RssTextPrev()
 		{
-			ii--;
+			articleIndex--;
 			// With an empty array this gives -1, which the next check keeps from being used as an
 			// index.
-			if( ii < 0 ) ii = rArray.Length - 1;
+			if( articleIndex < 0 ) articleIndex = rArray.Length - 1;
 			if( rArray.Length == 0 )
 			{
 				r.Readflg					= "true";
@@ -409,7 +409,7 @@ namespace RssNewsToday
 			}
 			else
 			{
-				r								= rArray[ii];
+				r								= rArray[articleIndex];
 			}
 		}
 
@@ -420,7 +420,7 @@ namespace RssNewsToday
 			{
 				r.Readflg		= "true";
 				// Marks the stored item as read too, so rssStructDataSave writes the read state.
-				rArray[ii].Readflg = "true";
+				rArray[articleIndex].Readflg = "true";
 				WinForm4 form			= new WinForm4();
 				form.webView( r.Address );
 				form.Show();
@@ -437,9 +437,9 @@ namespace RssNewsToday
 			WinForm f					= (WinForm)this.Owner;
 			f.ShowInTaskbar				= true;
 			f.WindowState				= FormWindowState.Normal;
-			// ii is static, so it is reset here to make the next ticker start at the first
-			// article.
-			ii							= -1;
+			// articleIndex is static, so it is reset here to make the next ticker start at the
+			// first article.
+			articleIndex				= -1;
 			this.Close();
 		}
 
@@ -448,13 +448,13 @@ namespace RssNewsToday
 			RssTextPrev();
 			// Restarts the scroll from the right edge so the newly chosen title is shown from its
 			// beginning.
-			w = this.Width;
+			scrollX = this.Width;
 		}
 
 		private void Next_LinkClicked( object sender , System.EventArgs e)		//LinkClicked
 		{	
 			RssTextNext();
-			w = this.Width;
+			scrollX = this.Width;
 		}
 
 		private void EventOnClickHelp(object sender, System.EventArgs e)		//onclickHelp
@@ -549,18 +549,18 @@ namespace RssNewsToday
 				// A bad line stops reading there, and the defaults stay in place.
 				fr					= new StreamReader( "setting.ini" );
 				fr.ReadLine();
-				string mtemp		= fr.ReadLine();
+				string tbar			= fr.ReadLine();
 				// Only the exact value "Normal" turns off always-on-top.
-				if( mtemp == "Normal" ) this.TopMost = false;
+				if( tbar == "Normal" ) this.TopMost = false;
 					else	this.TopMost = true;
 				coutside			= Color.FromArgb( Convert.ToInt32( fr.ReadLine() ) );
 				this.BackColor		= coutside;
 				cinside				= Color.FromArgb( Convert.ToInt32( fr.ReadLine() ) );
 				this.panel1.BackColor			= cinside;
 				cfont				= Color.FromArgb( Convert.ToInt32( fr.ReadLine() ) );
-				string sengi		= fr.ReadLine();
-				string smido		= fr.ReadLine();
-				this.Location		= new Point( Convert.ToInt32( sengi ), Convert.ToInt32( smido ) );
+				string x			= fr.ReadLine();
+				string y			= fr.ReadLine();
+				this.Location		= new Point( Convert.ToInt32( x ), Convert.ToInt32( y ) );
 				
 			} 
 			catch 
@@ -574,8 +574,8 @@ namespace RssNewsToday
 		}
 
 		/// <summary>
-		/// Sets pp to the index of the entry whose Title matches. With no match, pp keeps its
-		/// previous static value.
+		/// Sets channelIndex to the index of the entry whose Title matches. With no match,
+		/// channelIndex keeps its previous static value.
 		/// </summary>
 		private void indexSearch()
 		{
@@ -583,7 +583,7 @@ namespace RssNewsToday
 			{
 				if( title == initdata[i].Title )
 				{
-					pp				= i;
+					channelIndex	= i;
 					break;
 				}	
 			}
@@ -594,14 +594,14 @@ namespace RssNewsToday
 			// Saves read flags of the current feed before rArray is replaced.
 			rssStructDataSave();
 
-			// Wraps from the last feed to the first in one store, as the paint thread reads pp.
-			pp = ( pp + 1 > initdata.Length-1 ) ? 0 : pp + 1;
+			// Wraps from the last feed to the first in one store, as the paint thread reads it.
+			channelIndex = ( channelIndex + 1 > initdata.Length-1 ) ? 0 : channelIndex + 1;
 			WebDataXmlParser.WebDataXmlParser read		= new WebDataXmlParser.WebDataXmlParser();
-			read.ReadSecond( initdata[pp].Title );
+			read.ReadSecond( initdata[channelIndex].Title );
 			rArray							= read.Item;
 			rHead							= read.Head;
-			ii								= -1;
-			w = this.Width;
+			articleIndex					= -1;
+			scrollX = this.Width;
 			RssTextNext();	
 		}
 
@@ -609,14 +609,14 @@ namespace RssNewsToday
 		{
 			rssStructDataSave();
 
-			// Wraps from the first feed to the last in one store, as the paint thread reads pp.
-			pp = ( pp - 1 < 0 ) ? initdata.Length-1 : pp - 1;
+			// Wraps from the first feed to the last in one store, as the paint thread reads it.
+			channelIndex = ( channelIndex - 1 < 0 ) ? initdata.Length-1 : channelIndex - 1;
 			WebDataXmlParser.WebDataXmlParser read		= new WebDataXmlParser.WebDataXmlParser();
-			read.ReadSecond( initdata[pp].Title );
+			read.ReadSecond( initdata[channelIndex].Title );
 			rArray							= read.Item;
 			rHead							= read.Head;
-			ii								= -1;
-			w = this.Width;
+			articleIndex					= -1;
+			scrollX = this.Width;
 			RssTextNext();	
 		}
 
