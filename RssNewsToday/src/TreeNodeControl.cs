@@ -32,7 +32,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res = MessageBox.Show( "Error TreeNodeControl.Write()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.Write()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 				return false;
 			}
 			finally
@@ -57,7 +57,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res = MessageBox.Show( "Error TreeNodeControl.Read()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.Read()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 				return null;
 			}
 			finally
@@ -94,7 +94,7 @@ namespace RssNewsToday
 				}
 				writer.WriteEndElement();
 			} catch	{
-				DialogResult res = MessageBox.Show( "Error TreeNodeControl.NextTreeWrite()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.NextTreeWrite()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res = MessageBox.Show( "Error TreeNodeControl.NextTreeRead()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.NextTreeRead()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 				return null;
 			}
 		}
@@ -187,7 +187,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res = MessageBox.Show( "Error TreeNodeControl.NextTreeRead_Del()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.NextTreeRead_Del()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 				return null;
 			}
 		}
@@ -214,7 +214,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res	= MessageBox.Show( "Error TreeNodeControl.TreeNodeAdd()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.TreeNodeAdd()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 			}
 		}
 
@@ -232,7 +232,7 @@ namespace RssNewsToday
 			}
 			catch
 			{
-				DialogResult res	= MessageBox.Show( "Error TreeNodeControl.TreeNodeDel()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "Error TreeNodeControl.TreeNodeDel()" , "" , MessageBoxButtons.OK , MessageBoxIcon.Error );
 			}
 		}
 	}

@@ -63,7 +63,6 @@ namespace RssNewsToday
 			WebDataXmlParser.WebDataXmlParser read		= new WebDataXmlParser.WebDataXmlParser();
 			// Loads the chosen feed, so rArray must be set before RssTextNext reads its Length.
 			read.ReadSecond( title );
-			string res			= read.Result;
 			rArray				= read.Item;
 			rHead				= read.Head;
 			RssTextNext();
@@ -276,15 +275,12 @@ namespace RssNewsToday
 		{
 			try
 			{
-				StringFormat sf			= new StringFormat();
 				// The headline strip is 20 pixels high, and only this band of im is redrawn on
 				// each pass.
 				Bitmap background		= new Bitmap( this.Width , 20 );
 				Bitmap str				= new Bitmap( this.panel2.Width , panel2.Height );
 				Graphics g1				= Graphics.FromImage( background );
 				Graphics g2				= Graphics.FromImage( str );
-				int h1					= this.Height;
-				int h2					= 40;
 				Rectangle rect			= new Rectangle(0, 0, this.Width , 20);
 				Font font				= new Font("Arial", 8);
 				Brush brushin			= new System.Drawing.SolidBrush( cinside );
@@ -301,7 +297,7 @@ namespace RssNewsToday
 					g2.FillRectangle( brushin  , rect );
 					// An unread item gets the first imageList1 icon at the scroll position, and
 					// its title starts 20 pixels to the right of it.
-					if( r.Readflg == "false" ) g1.DrawImage( this.imageList1.Images[0] , (float)scrollX , -1.0F , 1.0F * this.imageList1.Images[0].Width , 1.0F * this.imageList1.Images[0].Height );
+					if( r.Readflg == "false" ) g1.DrawImage( this.imageList1.Images[0] , scrollX , -1.0F , this.imageList1.Images[0].Width , this.imageList1.Images[0].Height );
 					g1.DrawString( r.Title    , font , brushfont  , scrollX + 20 , 0 );
 					g2.DrawString( "- " + initdata[channelIndex].Title + " -" , font , brushfont  , 0 , 0 );
 
@@ -321,10 +317,9 @@ namespace RssNewsToday
 						// article starts from the right edge.
 						AutoUpDateCheck();
 					}
-					System.Threading.Thread.Sleep( h2 );
+					System.Threading.Thread.Sleep( 40 );
 				}
 				// The window has closed, so this thread releases what only it draws with.
-				sf.Dispose();
 				font.Dispose();
 				brushin.Dispose();
 				brushfont.Dispose();
@@ -352,7 +347,6 @@ namespace RssNewsToday
 			if( f.AutoUpDateReady == true )
 			{
 				DateTime	d;
-				System.Globalization.DateTimeFormatInfo dtfi = new System.Globalization.CultureInfo( "en-US" , false ).DateTimeFormat;
 				d							= DateTime.Now;
 				r.Title						= "ニュースが更新されました。";
 				r.Title						= r.Title + " (TIME:" + d.ToString( "T" ) + ")";
@@ -526,7 +520,7 @@ namespace RssNewsToday
 			} 
 			catch 
 			{
-				DialogResult res			= MessageBox.Show( "設定ファイルの保存に失敗しました。" , this.Text , MessageBoxButtons.OK , MessageBoxIcon.Error );
+				MessageBox.Show( "設定ファイルの保存に失敗しました。" , this.Text , MessageBoxButtons.OK , MessageBoxIcon.Error );
 			} 
 			finally 
 			{

@@ -41,12 +41,11 @@ namespace WebDataDL
         public Byte[] Download(String address)
         {
             Byte[] data;
-            System.Net.WebClient myClient = null;
             try 
             { 
                 // The using block disposes the client even when DownloadData throws, before the
                 // catch runs.
-                using (myClient = new System.Net.WebClient())
+                using (System.Net.WebClient myClient = new System.Net.WebClient())
                 {
                     // DownloadData blocks the calling thread until the whole response is read, so
                     // on a Windows Forms UI thread the form stops responding meanwhile.
@@ -57,8 +56,7 @@ namespace WebDataDL
             { 
                 // Every failure, including a null or malformed address and network errors, ends
                 // here, so callers see only null and cannot tell the causes apart.
-                data = null;
-                return data;
+                return null;
             }
 
             return data;
