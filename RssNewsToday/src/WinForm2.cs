@@ -280,7 +280,7 @@ namespace RssNewsToday
 				Bitmap background		= new Bitmap( this.Width , 20 );
 				Bitmap str				= new Bitmap( this.panel2.Width , panel2.Height );
 				Graphics g1				= Graphics.FromImage( background );
-				Graphics g2				= Graphics.FromImage( str );
+				Graphics gstr			= Graphics.FromImage( str );
 				Rectangle rect			= new Rectangle(0, 0, this.Width , 20);
 				Font font				= new Font("Arial", 8);
 				Brush brushin			= new System.Drawing.SolidBrush( cinside );
@@ -294,12 +294,12 @@ namespace RssNewsToday
 					//draw base
 					//------------------------
 					g1.FillRectangle( brushin  , rect );
-					g2.FillRectangle( brushin  , rect );
+					gstr.FillRectangle( brushin  , rect );
 					// An unread item gets the first imageList1 icon at the scroll position, and
 					// its title starts 20 pixels to the right of it.
 					if( r.Readflg == "false" ) g1.DrawImage( this.imageList1.Images[0] , scrollX , -1.0F , this.imageList1.Images[0].Width , this.imageList1.Images[0].Height );
 					g1.DrawString( r.Title    , font , brushfont  , scrollX + 20 , 0 );
-					g2.DrawString( "- " + initdata[channelIndex].Title + " -" , font , brushfont  , 0 , 0 );
+					gstr.DrawString( "- " + initdata[channelIndex].Title + " -" , font , brushfont  , 0 , 0 );
 
 					g2string.DrawImage( str , 0 , 0 );
 					gfstring.DrawImage( imstring , 0 , 0 );
@@ -324,7 +324,7 @@ namespace RssNewsToday
 				brushin.Dispose();
 				brushfont.Dispose();
 				g1.Dispose();
-				g2.Dispose();
+				gstr.Dispose();
 				background.Dispose();
 				str.Dispose();
 				this.g2.Dispose();
